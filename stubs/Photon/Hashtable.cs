@@ -1,0 +1,13 @@
+// Stand-in for the room service's client library: its Hashtable (a missing key reads as null).
+using System.Collections.Generic;
+
+namespace ExitGames.Client.Photon
+{
+	public class Hashtable : Dictionary<object, object>
+	{
+		public new object this[object key] {
+			get { object value; return TryGetValue (key, out value) ? value : null; }
+			set { base[key] = value; }
+		}
+	}
+}
