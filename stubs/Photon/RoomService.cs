@@ -64,8 +64,8 @@ public static class RoomService
 
 	internal static void Disconnect ()
 	{
+		Leave ();
 		PhotonNetwork.connected = false;
-		PhotonNetwork.room = null;
 		Post (() => PhotonNetwork.Callback (t => t.OnDisconnectedFromPhoton ()));
 	}
 
@@ -111,6 +111,11 @@ public static class RoomService
 
 	static bool Enter (Room room, bool created)
 	{
+		if (PhotonNetwork.room == room) {
+			// Already in it: the player stays seated and is told it joined.
+			Post (() => PhotonNetwork.Callback (t => t.OnJoinedRoom ()));
+			return true;
+		}
 		Leave ();
 		PhotonPlayer player = PhotonNetwork.player;
 		room.Players.Add (player);
