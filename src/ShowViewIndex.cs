@@ -5,7 +5,7 @@ public class ShowViewIndex : MonoBehaviour {
 	int SiblingIndex;
 
 	void Start () {
-		SiblingIndex = gameObject.GetComponent<RectTransform>().GetSiblingIndex();
+		SiblingIndex = gameObject.transform.parent.gameObject.GetComponent<RectTransform>().GetSiblingIndex();
 	}
 
 	/// <summary>

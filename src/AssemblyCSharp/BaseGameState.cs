@@ -19,12 +19,18 @@ namespace AssemblyCSharp
 		public GameType GameType { get { return GameController.Instance.TypeOfGame; } }
 		public IEnumerable<PlayerController> AvailablePlayers { get { return PlayerContainer.Players; } }
 
+		/// <summary>Seats the joining player as a guest for the next hand and shows the seat.</summary>
 		public virtual void PlayerJoin (int PlayerPos, int PhotonID)
 		{
+			PlayerContainer.AddGuestPlayer (PlayerPos, PhotonID);
+			PlayerContainer.Get (PlayerPos).Show ();
 		}
 
+		/// <summary>Unseats the leaving player, which also takes it out of the hand, and hides the seat.</summary>
 		public virtual void PlayerLeft (int GlobalPosition)
 		{
+			PlayerContainer.RemovePlayer (GlobalPosition);
+			PlayerContainer.Get (GlobalPosition).Hide ();
 		}
 	}
 }
