@@ -16,6 +16,7 @@ public class BootAmountSetter : MonoBehaviour
     private void OnEnable()
     {
         this.AddObserver(Generatelist, BootAmountSetter.GetBootAmountList);
+        this.PostNotification(BootAmountSetter.GetBootAmountList);
     }
 
     private void OnDisable()

@@ -4,5 +4,11 @@ namespace AssemblyCSharp
 {
 	public class AboutUsPopup : MonoBehaviour
 	{
+		/// <summary>The close button: hides this popup and asks PopupHandler to close the overlay.</summary>
+		public void Close ()
+		{
+			gameObject.SetActive (false);
+			this.PostNotification (PopupHandler.CLOSE_OVERLAY);
+		}
 	}
 }

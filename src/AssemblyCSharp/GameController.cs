@@ -35,6 +35,20 @@ namespace AssemblyCSharp
 			PhotonInstance = PhotonManager.Instance;
 			PhotonInstance.Attach (this);
 		}
+		void OnEnable () {
+			this.AddObserver (BootAmountSelected, "BootAmountSelected");
+			BootAmountPopup.BootAmountSeleted += CustomBootAmountSelected;
+		}
+		void OnDisable () {
+			this.RemoveObserver (BootAmountSelected, "BootAmountSelected");
+			BootAmountPopup.BootAmountSeleted -= CustomBootAmountSelected;
+		}
+		void BootAmountSelected (object sender, object args) {
+			SetBootAmount (System.Convert.ToDouble (((Dictionary<string, string>)args) ["BOOTAMOUNT"]));
+		}
+		void CustomBootAmountSelected () {
+			SetBootAmount (System.Convert.ToDouble (PlayerConfig.GetCustomBootAmount ()));
+		}
 
 		public void AttachScene (IBaseScene BaseScene) {
 			Scene = BaseScene;

@@ -3,7 +3,10 @@ using UnityEngine.UI;
 
 namespace AssemblyCSharp
 {
-	// SKELETON - to be filled
+	/// <summary>
+	/// The table menu. Its buttons hide it and post the names PopupHandler observes to open the
+	/// about, support, store and settings popups.
+	/// </summary>
 	public class MenuPopup : MonoBehaviour
 	{
 		public Button SwitchTableButton;
@@ -11,6 +14,19 @@ namespace AssemblyCSharp
 		public void DisableSwitchTable ()
 		{
 			SwitchTableButton.interactable = false;
+		}
+
+		public void Open (string notification)
+		{
+			gameObject.SetActive (false);
+			this.PostNotification (notification);
+		}
+
+		/// <summary>The close button: hides this popup and asks PopupHandler to close the overlay.</summary>
+		public void Close ()
+		{
+			gameObject.SetActive (false);
+			this.PostNotification (PopupHandler.CLOSE_OVERLAY);
 		}
 	}
 }

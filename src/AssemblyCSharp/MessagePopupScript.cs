@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 namespace AssemblyCSharp
 {
-	// SKELETON - to be filled
+	/// <summary>A message with an OK button (Close).</summary>
 	public class MessagePopupScript : MonoBehaviour
 	{
 		public Text MessageText;
@@ -16,6 +16,13 @@ namespace AssemblyCSharp
 		public void Show ()
 		{
 			gameObject.SetActive (true);
+		}
+
+		/// <summary>The close button: hides this popup and asks PopupHandler to close the overlay.</summary>
+		public void Close ()
+		{
+			gameObject.SetActive (false);
+			this.PostNotification (PopupHandler.CLOSE_OVERLAY);
 		}
 	}
 }

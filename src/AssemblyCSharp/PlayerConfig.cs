@@ -52,6 +52,11 @@ namespace AssemblyCSharp
 			PlayerPrefs.Save ();
 		}
 
+		public static string GetCustomBootAmount ()
+		{
+			return PlayerPrefs.GetString (CUSTOM_BOOT_AMOUNT, string.Empty);
+		}
+
 		static T Load<T> (string key) where T : new()
 		{
 			string json = PlayerPrefs.GetString (key, string.Empty);
