@@ -47,6 +47,10 @@ namespace AssemblyCSharp
 			}
 			else {
 			}
+			// A bot never answers: this client rejects for it.
+			if (ToPlayer != null && ToPlayer.IsBot) {
+				StartCoroutine (RejectSideShowByBot ());
+			}
 
 			// The rings are drawn only when both seats hold a player.
 			if (FromPlayer != null && ToPlayer != null) {	

@@ -1,0 +1,204 @@
+using System;
+using System.Collections.Generic;
+using Example;
+using UnityEngine;
+using Xunit;
+
+namespace AssemblyCSharp.Tests
+{
+	/// <summary>From the start: guest login, the table joined, hands against the stand-in's bots (deal
+	/// fixed by TABLE_SEED). The player is seat 0 and deals first, so bots 1 and 2 move first.</summary>
+	public class TableFlowTests : EngineTest
+	{
+		readonly List<string> Errors = new List<string> ();
+		GameStateController Machine;
+		PlayerContainer Seats;
+
+		void Join (string type, string bots = null, string turnTime = null)
+		{
+			foreach (string[] setting in new[] { new[] { "TABLE_SEED", "1" }, new[] { "TABLE_BOTS", bots }, new[] { "TABLE_TURN_TIME", turnTime }, new[] { "FB_ACCOUNT", null } })
+				Environment.SetEnvironmentVariable (setting [0], setting [1]);
+			Program.Start (type);
+			Engine.RunSeconds (10);
+			Assert.True (Engine.Click ("GuestLoginButton"));
+			Assert.True (Until (() => GameObject.Find ("Table") != null, 5));
+			Application.RegisterLogCallback ((text, stack, kind) => { if (kind == LogType.Error || kind == LogType.Exception) Errors.Add (text); });
+			Machine = GameObject.Find ("Table").GetComponent<GameStateController> ();
+			Seats = Machine.GetComponent<PlayerContainer> ();
+		}
+
+		static bool Until (Func<bool> done, float seconds = 60)
+		{
+			for (float t = 0; t < seconds && !done (); t += Engine.FrameTime)
+				Engine.Step ();
+			return done ();
+		}
+
+		bool In<T> () where T : State { return Machine.CurrentState is T; }
+
+		static string Pot { get { return (string)PhotonNetwork.room.customProperties ["PotValue"]; } }
+
+		int Loser (int from, int to)
+		{
+			CardContainer[] hands = { new CardContainer { Cards = Seats.Get (from).Cards, Position = from }, new CardContainer { Cards = Seats.Get (to).Cards, Position = to } };
+			return CardGenerator.GetWinnerFinal (hands).Position == from ? to : from;
+		}
+
+		/// <summary>Sees and chaals on the first turn; seat 1 then asks the player a side-show.</summary>
+		void SeeChaalAndGetASideShowRequest ()
+		{
+			Assert.True (Until (In<MyTurn>) && Engine.Click ("SeeCardsButton") && Engine.Click ("ChaalButton"));
+			Assert.True (Until (In<SideShowState>));
+			Assert.Equal (new[] { 1, 0 }, new[] { Machine.Game.SideShowFrom, Machine.Game.SideShowTo });
+			Assert.Contains ("SideAccept", Engine.Screen ());
+		}
+
+		[Fact]
+		public void AHandTakesTheBootFromEachSeatDealsThreeCardsEachAndRunsTheFirstTimer ()
+		{
+			Join ("normal");
+			Assert.True (Until (In<SetDealerCardsState>));
+			foreach (string limit in new[] { "MaxBlindText text=\"800\"", "MaxChaalText text=\"6.4K\"", "BootAmountText text=\"100\"", "MaxPotText text=\"102.4K\"" })
+				Assert.Contains (limit, Engine.Screen ());
+			Assert.True (Until (In<Player1TurnState>));
+			Assert.Equal (new[] { "300", "300" }, new[] { Pot, Machine.GetComponent<TableController> ().TableChips.text });
+			Assert.Equal (3, Seats.GetActivePlayers ().Count);
+			for (int seat = 0; seat < 3; seat++) {
+				Assert.Equal (3, Seats.Get (seat).Cards.Length);
+				Assert.Contains ("Seat" + seat + "Card2 sprite=card_back", Engine.Screen ());
+			}
+			Assert.Equal (9900m, Seats.GetMePlayer ().GetScore ());
+			Engine.RunSeconds (0.5f);
+			Assert.True (Seats.Get (1).WaveImage.fillAmount > 0);
+			Assert.Empty (Errors);
+		}
+
+		[Fact]
+		public void ChaalPaysTheStakeThePlayerPacksAndTheLastPlayerWinsThePotThenTheNextHandStarts ()
+		{
+			Join ("normal");
+			Assert.True (Until (In<MyTurn>));
+			TableController table = Machine.GetComponent<TableController> ();
+			Assert.Equal (new[] { "Blind", "100", "700" }, new[] { table.ChaalButtonText.text, table.ChaalAmountText.text, Pot });
+			Assert.True (Engine.Click ("ChaalButton") && Until (In<Player1TurnState>));
+			Assert.Equal (new[] { "800", "800" }, new[] { Pot, table.TableChips.text });
+			Assert.Equal (9800m, Seats.GetMePlayer ().GetScore ());
+			Assert.True (Until (In<MyTurn>));
+			Assert.Equal (new[] { "1200", "1.2K" }, new[] { Pot, table.TableChips.text });
+			Assert.True (Engine.Click ("PackButton") && Until (In<PackState>));
+			Assert.Contains ("Seat0Packed", Engine.Screen ());
+			Assert.True (Until (In<WinnerState>));
+			PlayerController winner = Seats.Get (Machine.Game.WinnerPosition);
+			decimal before = winner.GetScore ();
+			Assert.Equal (Pot, Machine.Game.PlayerShareWonChip);
+			Assert.True (Until (In<NextGameWaitState>));
+			Assert.Equal (before + decimal.Parse (Pot), winner.GetScore ());
+			Engine.RunSeconds (4.8f);
+			Assert.True (In<NextGameWaitState> ());
+			Assert.True (Until (In<SetDealerCardsState>, 0.5f));
+			Assert.Equal (1, Machine.Game.DealerPos);
+			Assert.Empty (Errors);
+		}
+
+		[Fact]
+		public void TheTurnTimerRunningOutPacksThePlayer ()
+		{
+			Join ("normal", null, "2");
+			Assert.True (Until (In<MyTurn>));
+			Engine.RunSeconds (2);
+			Assert.True (Until (In<PackState>, 0.5f));
+			Assert.Equal (0, Machine.Game.PackedPlayerPosition);
+			Assert.Equal (2, Seats.GetActivePlayers ().Count);
+			Assert.Empty (Errors);
+		}
+
+		[Fact]
+		public void SeeCardsTurnsThePlayerSeenAndDoublesTheStake ()
+		{
+			Join ("normal");
+			Assert.True (Until (In<MyTurn>) && Engine.Click ("SeeCardsButton"));
+			TableController table = Machine.GetComponent<TableController> ();
+			Assert.Equal (new[] { "Chaal", "200", "Seen" }, new[] { table.ChaalButtonText.text, table.ChaalAmountText.text, Seats.GetMePlayer ().StateText.text });
+			Assert.Contains ("Seat0Card0 sprite=cards/" + Seats.GetMePlayer ().Cards [0].Number, Engine.Screen ());
+			Assert.Empty (Errors);
+		}
+
+		[Fact]
+		public void WithTwoLeftShowComparesTheHandsAndTheBetterOneWins ()
+		{
+			Join ("normal", "1");
+			Assert.True (Until (In<MyTurn>));
+			Assert.Contains ("ShowButtonText text=\"Show\"", Engine.Screen ());
+			int loser = Loser (0, 1);
+			Assert.True (Engine.Click ("ShowButton") && Until (In<WinnerState>));
+			Assert.Equal (1 - loser, Machine.Game.WinnerPosition);
+			Assert.Empty (Errors);
+		}
+
+		[Theory]
+		[InlineData ("SideAccept")]
+		[InlineData ("SideShowReject")]
+		[InlineData (null)]
+		public void ABotsSideShowRequestIsAcceptedToPackTheWeakerHandOrRejected (string answer)
+		{
+			Join ("normal");
+			SeeChaalAndGetASideShowRequest ();
+			int loser = Loser (1, 0);
+			if (answer != null)
+				Assert.True (Engine.Click (answer));
+			else
+				Engine.RunSeconds (11);
+			if (answer == "SideAccept")
+				Assert.True (Until (In<PackState>) && loser == Machine.Game.PackedPlayerPosition);
+			else
+				Assert.True (Until (In<Player2TurnState>, 1) && Seats.GetActivePlayers ().Count == 3);
+			Assert.Empty (Errors);
+		}
+
+		[Fact]
+		public void ASideShowToABotIsRejectedAfterThreeSeconds ()
+		{
+			Join ("normal");
+			SeeChaalAndGetASideShowRequest ();
+			Assert.True (Engine.Click ("SideShowReject") && Until (In<MyTurn>));
+			Assert.Contains ("ShowButtonText text=\"Side Show\"", Engine.Screen ());
+			Assert.True (Engine.Click ("ShowButton") && Until (In<SideShowState>));
+			Assert.Equal (new[] { 0, 2 }, new[] { Machine.Game.SideShowFrom, Machine.Game.SideShowTo });
+			Engine.RunSeconds (2.8f);
+			Assert.Contains ("SideShowFromView", Engine.Screen ());
+			Assert.True (Until (In<Player1TurnState>, 0.5f));
+			Assert.DoesNotContain ("SideShowFromView", Engine.Screen ());
+			Assert.Equal (3, Seats.GetActivePlayers ().Count);
+			Assert.Empty (Errors);
+		}
+
+		[Fact]
+		public void AHammerFliesToTheTargetComparesAndPacksTheWeakerHand ()
+		{
+			Join ("normal");
+			SeeChaalAndGetASideShowRequest ();
+			Seats.GetMePlayer ().SetHammers (40);
+			Assert.True (Engine.Click ("SideShowReject") && Until (In<MyTurn>));
+			int loser = Loser (0, 2);
+			Assert.True (Engine.Click ("HammerViewButton"));
+			Assert.Equal (25, Seats.GetMePlayer ().Hammers);
+			Assert.True (Until (() => Seats.Get (0).HammerView.activeSelf));
+			Assert.True (Until (() => Seats.Get (2).HammerView.activeSelf, 2));
+			Assert.False (Seats.Get (0).HammerView.activeSelf);
+			Assert.True (Until (In<PackState>) && loser == Machine.Game.PackedPlayerPosition);
+			Assert.Empty (Errors);
+		}
+
+		[Fact]
+		public void APrivateTableShowsItsInviteCodeAndInviteSharesIt ()
+		{
+			Join ("private");
+			Assert.True (Until (In<SetDealerCardsState>));
+			string code = PhotonNetwork.room.name.Split ('_') [1];
+			Assert.Contains ("InviteNumberText text=\"" + code + "\"", Engine.Screen ());
+			Engine.Click ("InviteButton");
+			Assert.EndsWith ("Use my Code " + code, Machine.GetComponent<NativeShare> ().LastShared);
+			Assert.Empty (Errors);
+		}
+	}
+}
