@@ -101,6 +101,18 @@ namespace AssemblyCSharp.Tests
 		}
 
 		[Fact]
+		public void ABootChosenInTheBootAmountPopupIsTheBootOfTheNextHand ()
+		{
+			Join ("normal");
+			Assert.True (Until (In<MyTurn>) && Engine.Click ("BootAmountButton"));
+			Engine.Step ();
+			Assert.True (Engine.Drag ("BootAmountSlider", 300) && Engine.Click ("BootAmountOkButton"));
+			Assert.True (Engine.Click ("PackButton") && Until (In<NextGameWaitState>) && Until (In<SetDealerCardsState>));
+			Assert.Contains ("BootAmountText text=\"300\"", Engine.Screen ());
+			Assert.Empty (Errors);
+		}
+
+		[Fact]
 		public void TheTurnTimerRunningOutPacksThePlayer ()
 		{
 			Join ("normal", null, "2");
