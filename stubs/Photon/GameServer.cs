@@ -21,7 +21,7 @@ public static class GameServer
 	[Serializable] internal class Hand { public long BootAmount, MaxBlind, MaxChaal, MaxPot; public int DealerPos; public int[] PhotonIds; public List<GameCards> Cards = new List<GameCards> (); }
 	[Serializable] internal class TurnData { public float Time; public string ChalValue; public string LastChalStatus; }
 	[Serializable] internal class Move { public int From = -1; public int To = -1; public string Value; public int Type; public string Share; public TurnData Turn; }
-	[Serializable] internal class Profile { public string UserID = "bot", UserName = "Bot", Chips = "100000"; public long Hammers; }
+	[Serializable] internal class Profile { public string UserID = "bot", UserName = "Bot", Chips = "100000"; }
 
 	class Seat
 	{
