@@ -3,6 +3,7 @@
 using AssemblyCSharp;
 using UnityEngine;
 using UnityEngine.UI;
+using static Example.SceneParts;
 
 namespace Example
 {
@@ -17,46 +18,23 @@ namespace Example
 			root.SetActive (false);
 			root.AddComponent<Canvas> ();
 			LoginSceneScript login = root.AddComponent<LoginSceneScript> ();
-			login.GuestLoginButton = NewButton (root, "GuestLoginButton", "Play as Guest");
-			login.FacebookLoginButton = NewButton (root, "FacebookLoginButton", "Login with Facebook");
-			login.BenefitText = NewText (root, "BenefitText", string.Empty);
-			login.MessageText = NewText (root, "MessageText", string.Empty);
+			login.GuestLoginButton = Button (root, "GuestLoginButton", "Play as Guest");
+			login.FacebookLoginButton = Button (root, "FacebookLoginButton", "Login with Facebook");
+			login.BenefitText = Label (root, "BenefitText", string.Empty);
+			login.MessageText = Label (root, "MessageText", string.Empty);
 
-			GameObject overlay = Child (root, "LoginOverlay");
-			overlay.SetActive (false);
+			GameObject overlay = Add (root, "LoginOverlay", 0, 0, false);
 			login.OverlayInstance = overlay.AddComponent<LoginOverlay> ();
-			GameObject loader = Child (overlay, "ProgressLoader");
+			GameObject loader = Add (overlay, "ProgressLoader");
 			login.OverlayInstance.ProgressLoader = loader.AddComponent<ProgressLoader> ();
-			login.OverlayInstance.ProgressLoader.MessageText = NewText (loader, "LoaderText", string.Empty);
+			login.OverlayInstance.ProgressLoader.MessageText = Label (loader, "LoaderText", string.Empty);
 
-			GameObject quit = Child (root, "QuitPopupOverlay");
-			quit.SetActive (false);
+			GameObject quit = Add (root, "QuitPopupOverlay", 0, 0, false);
 			login._QuitPopupOverlay = quit.AddComponent<QuitPopupOverlay> ();
-			NewText (quit, "QuitText", "Do you want to quit the game?");
-			login._QuitPopupOverlay.YesButton = NewButton (quit, "YesButton", "Yes");
-			login._QuitPopupOverlay.NoButton = NewButton (quit, "NoButton", "No");
+			Label (quit, "QuitText", "Do you want to quit the game?");
+			login._QuitPopupOverlay.YesButton = Button (quit, "YesButton", "Yes");
+			login._QuitPopupOverlay.NoButton = Button (quit, "NoButton", "No");
 			root.SetActive (true);
-		}
-
-		internal static GameObject Child (GameObject parent, string name)
-		{
-			GameObject child = new GameObject (name);
-			child.transform.SetParent (parent.transform, false);
-			return child;
-		}
-
-		internal static Text NewText (GameObject parent, string name, string text)
-		{
-			Text label = Child (parent, name).AddComponent<Text> ();
-			label.text = text;
-			return label;
-		}
-
-		internal static Button NewButton (GameObject parent, string name, string label)
-		{
-			GameObject button = Child (parent, name);
-			NewText (button, "Text", label);
-			return button.AddComponent<Button> ();
 		}
 	}
 }

@@ -107,12 +107,12 @@ namespace Example
 
 		static GameObject Child (GameObject parent, string name)
 		{
-			return LoginScene.Child (parent, name);
+			return SceneParts.Add (parent, name);
 		}
 
 		static Button Button (GameObject parent, string name, string label, UnityAction click)
 		{
-			Button button = LoginScene.NewButton (parent, name, label);
+			Button button = SceneParts.Button (parent, name, label);
 			if (click != null)
 				button.onClick.AddListener (click);
 			return button;
@@ -120,7 +120,7 @@ namespace Example
 
 		static Text Text (GameObject parent, string name)
 		{
-			return LoginScene.NewText (parent, name, string.Empty);
+			return SceneParts.Label (parent, name, string.Empty);
 		}
 	}
 }

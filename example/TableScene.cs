@@ -5,6 +5,7 @@ using System;
 using AssemblyCSharp;
 using UnityEngine;
 using UnityEngine.UI;
+using static Example.SceneParts;
 
 namespace Example
 {
@@ -190,36 +191,6 @@ namespace Example
 		{
 			double a = (-90 + 72 * i) * Math.PI / 180;
 			return new Vector3 ((float)(radius * Math.Cos (a)), (float)(radius * Math.Sin (a)), 0);
-		}
-
-		static GameObject Add (GameObject parent, string name, float x, float y, bool active = true)
-		{
-			GameObject g = new GameObject (name);
-			g.SetActive (active);
-			g.transform.SetParent (parent.transform, false);
-			g.transform.localPosition = new Vector3 (x, y, 0);
-			return g;
-		}
-
-		static T Add<T> (GameObject parent, string name, float x, float y, bool active = true) where T : Component
-		{
-			return Add (parent, name, x, y, active).AddComponent<T> ();
-		}
-
-		static Text Label (GameObject parent, string name, string text, float x, float y, bool active = true)
-		{
-			Text label = Add<Text> (parent, name, x, y, active);
-			label.text = text;
-			return label;
-		}
-
-		/// <summary>A button with an Image and its label in a child named name + "Text".</summary>
-		static Button Button (GameObject parent, string name, string label, float x, float y, bool active = true)
-		{
-			Button button = Add<Button> (parent, name, x, y, active);
-			button.gameObject.AddComponent<Image> ();
-			Label (button.gameObject, name + "Text", label, 0, 0);
-			return button;
 		}
 
 		static Text LabelOf (Button button)
