@@ -1,14 +1,6 @@
-using UnityEngine;
-
 namespace AssemblyCSharp
 {
-	public class ChatPopup : MonoBehaviour
+	public class ChatPopup : ClosablePopup
 	{
-		/// <summary>The close button: hides this popup and asks PopupHandler to close the overlay.</summary>
-		public void Close ()
-		{
-			gameObject.SetActive (false);
-			this.PostNotification (PopupHandler.CLOSE_OVERLAY);
-		}
 	}
 }

@@ -6,7 +6,7 @@ namespace AssemblyCSharp
 	/// <summary>
 	/// The table information: its type, room, and the boot and limits of the table's current game.
 	/// </summary>
-	public class InfoPopup : MonoBehaviour
+	public class InfoPopup : ClosablePopup
 	{
 		public TableController Table;
 		public Text TableTypeText, RoomNameText, BootText, MaxBlindText, MaxChaalText, MaxPotText;
@@ -29,12 +29,6 @@ namespace AssemblyCSharp
 		static string Limit (decimal value)
 		{
 			return value == -1 ? "No limit" : CommonUtils.getCoinsInWord (value);
-		}
-
-		public void Close ()
-		{
-			gameObject.SetActive (false);
-			this.PostNotification (PopupHandler.CLOSE_OVERLAY);
 		}
 	}
 }

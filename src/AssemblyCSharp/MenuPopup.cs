@@ -7,7 +7,7 @@ namespace AssemblyCSharp
 	/// The table menu. Its buttons hide it and post the names PopupHandler observes to open the
 	/// about, support, store and settings popups.
 	/// </summary>
-	public class MenuPopup : MonoBehaviour
+	public class MenuPopup : ClosablePopup
 	{
 		public Button SwitchTableButton;
 
@@ -20,13 +20,6 @@ namespace AssemblyCSharp
 		{
 			gameObject.SetActive (false);
 			this.PostNotification (notification);
-		}
-
-		/// <summary>The close button: hides this popup and asks PopupHandler to close the overlay.</summary>
-		public void Close ()
-		{
-			gameObject.SetActive (false);
-			this.PostNotification (PopupHandler.CLOSE_OVERLAY);
 		}
 	}
 }

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 namespace AssemblyCSharp
 {
 	/// <summary>A message with an OK button (Close).</summary>
-	public class MessagePopupScript : MonoBehaviour
+	public class MessagePopupScript : ClosablePopup
 	{
 		public Text MessageText;
 
@@ -16,13 +16,6 @@ namespace AssemblyCSharp
 		public void Show ()
 		{
 			gameObject.SetActive (true);
-		}
-
-		/// <summary>The close button: hides this popup and asks PopupHandler to close the overlay.</summary>
-		public void Close ()
-		{
-			gameObject.SetActive (false);
-			this.PostNotification (PopupHandler.CLOSE_OVERLAY);
 		}
 	}
 }
