@@ -15,6 +15,8 @@ public static class GameServer
 	const byte START_GAME = 20, PACK_TURN = 21, SIDE_SHOW_CANCEL = 22, RESULT = 23, GAME_COMPLETE = 24;
 	const int SEATS = 5, FIRST_BOT = 9001;
 	const float BOT_DELAY = 1.5f, GRACE = 3;
+	/// <summary>The chaal limit in boots.</summary>
+	const int MAX_CHAAL = 64;
 
 	[Serializable] internal class Card { public int Number; }
 	[Serializable] internal class GameCards { public int Possition; public Card[] Cards; public Card[] FinalCards; public int HukumCard; }
@@ -157,7 +159,7 @@ public static class GameServer
 		List<int> deck = new List<int> ();
 		for (int n = 1; n <= 52; n++)
 			deck.Insert (Random.Next (deck.Count + 1), n);
-		Hand hand = new Hand { BootAmount = t.Boot, MaxBlind = t.Boot * 8, MaxChaal = t.Boot * 64, MaxPot = t.Boot * 1024, PhotonIds = new int[SEATS] };
+		Hand hand = new Hand { BootAmount = t.Boot, MaxBlind = t.Boot * 8, MaxChaal = t.Boot * MAX_CHAAL, MaxPot = t.Boot * 1024, PhotonIds = new int[SEATS] };
 		foreach (Seat s in t.Seats)
 			if (s != null)
 				s.In = true;
@@ -217,7 +219,7 @@ public static class GameServer
 		}
 		decimal stake = t.Stake == 0 ? t.Boot * 2 : t.Status == "blind" ? t.Stake * 2 : t.Stake;
 		int previous = Next (t, t.Turn, -1);
-		Move move = new Move { To = previous, Value = Math.Min (stake, t.Boot * 64).ToString (), Type = 1 };
+		Move move = new Move { To = previous, Value = Math.Min (stake, t.Boot * MAX_CHAAL).ToString (), Type = 1 };
 		if (InCount (t) == 2 && t.Stake > 0)
 			Play (room, t, SHOW, move);
 		else if (!t.SideShowDone && !t.Seats [previous].Bot && t.Seats [previous].Seen)
