@@ -54,9 +54,10 @@ namespace AssemblyCSharp
 			PhotonNetwork.JoinRandomRoom (new TypedLobby (LobbyName));
 		}
 
+		/// <summary>Joins the named room, or creates it when there is none.</summary>
 		public void CreateAndJoinGame (string LobbyName, string RoomId, string Unused1, string Unused2)
 		{
-			PhotonNetwork.CreateRoom (RoomId, new RoomOptions (), new TypedLobby (LobbyName));
+			PhotonNetwork.JoinOrCreateRoom (RoomId, new RoomOptions (), new TypedLobby (LobbyName));
 		}
 
 		#region Room service callbacks

@@ -102,14 +102,9 @@ public static class PhotonNetwork
 		return RoomService.JoinRandom (lobby.Name);
 	}
 
-	public static bool CreateRoom (string roomName, RoomOptions options, TypedLobby lobby)
+	public static bool JoinOrCreateRoom (string roomName, RoomOptions options, TypedLobby lobby)
 	{
-		return RoomService.Create (roomName, options, lobby.Name);
-	}
-
-	public static bool JoinRoom (string roomName)
-	{
-		return RoomService.Join (roomName);
+		return connected && RoomService.JoinOrCreate (player, roomName, options, lobby.Name);
 	}
 
 	public static bool LeaveRoom ()

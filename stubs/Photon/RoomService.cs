@@ -9,9 +9,9 @@ using UnityEngine;
 
 public static class RoomService
 {
-	static readonly Dictionary<string, Room> Rooms = new Dictionary<string, Room> ();
+	internal static readonly Dictionary<string, Room> Rooms = new Dictionary<string, Room> ();
 	static readonly Queue<Action> Pending = new Queue<Action> ();
-	static int NextPlayerId = 1;
+	internal static int NextPlayerId = 1;
 	static PhotonHandler Handler;
 
 	/// <summary>While true the service can't be reached: a connect gets no answer.</summary>
@@ -75,58 +75,50 @@ public static class RoomService
 			return false;
 		foreach (Room room in Rooms.Values) {
 			if (room.Lobby == lobby && room.open && room.playerCount < room.maxPlayers)
-				return Enter (room, false);
+				return Enter (room, PhotonNetwork.player, false);
 		}
 		Post (() => PhotonNetwork.Callback (t => t.OnPhotonRandomJoinFailed ()));
 		return true;
 	}
 
-	internal static bool Create (string name, RoomOptions options, string lobby)
+	/// <summary>Enters the named room, or creates it in the lobby when there is none.</summary>
+	internal static bool JoinOrCreate (PhotonPlayer player, string name, RoomOptions options, string lobby)
 	{
-		if (!PhotonNetwork.connected)
-			return false;
-		if (Rooms.ContainsKey (name)) {
+		Room room;
+		if (Rooms.TryGetValue (name, out room)) {
+			if (room.open)
+				return Enter (room, player, false);
 			Post (() => PhotonNetwork.Callback (t => t.OnPhotonJoinRoomFailed ()));
 			return true;
 		}
-		Room room = new Room { name = name, Lobby = lobby, open = options.IsOpen, maxPlayers = options.MaxPlayers };
+		room = new Room { name = name, Lobby = lobby, open = options.IsOpen, maxPlayers = options.MaxPlayers };
 		if (options.CustomRoomProperties != null)
 			foreach (KeyValuePair<object, object> entry in options.CustomRoomProperties)
 				room.customProperties [entry.Key] = entry.Value;
 		Rooms.Add (name, room);
-		return Enter (room, true);
+		return Enter (room, player, true);
 	}
 
-	internal static bool Join (string name)
+	/// <summary>Seats a player in the room; the local player is told it joined.</summary>
+	static bool Enter (Room room, PhotonPlayer player, bool created)
 	{
-		Room room;
-		if (!PhotonNetwork.connected)
-			return false;
-		if (!Rooms.TryGetValue (name, out room) || !room.open) {
-			Post (() => PhotonNetwork.Callback (t => t.OnPhotonJoinRoomFailed ()));
-			return true;
+		if (player.isLocal) {
+			if (PhotonNetwork.room == room) {
+				// Already in it: the player stays seated and is told it joined.
+				Post (() => PhotonNetwork.Callback (t => t.OnJoinedRoom ()));
+				return true;
+			}
+			Leave ();
+			PhotonNetwork.room = room;
+			Post (() => {
+				if (created)
+					PhotonNetwork.Callback (t => t.OnCreatedRoom ());
+				PhotonNetwork.Callback (t => t.OnJoinedRoom ());
+			});
 		}
-		return Enter (room, false);
-	}
-
-	static bool Enter (Room room, bool created)
-	{
-		if (PhotonNetwork.room == room) {
-			// Already in it: the player stays seated and is told it joined.
-			Post (() => PhotonNetwork.Callback (t => t.OnJoinedRoom ()));
-			return true;
-		}
-		Leave ();
-		PhotonPlayer player = PhotonNetwork.player;
 		room.Players.Add (player);
 		if (room.Players.Count == 1)
 			room.MasterClientId = player.ID;
-		PhotonNetwork.room = room;
-		Post (() => {
-			if (created)
-				PhotonNetwork.Callback (t => t.OnCreatedRoom ());
-			PhotonNetwork.Callback (t => t.OnJoinedRoom ());
-		});
 		GameServer.PlayerEntered (room, player, created);
 		return true;
 	}
@@ -179,5 +171,33 @@ public class PhotonHandler : MonoBehaviour
 	void Update ()
 	{
 		RoomService.Dispatch ();
+	}
+}
+
+/// <summary>
+/// A second client in this process, driven by a test: its own player joins or creates a room by
+/// name, raises events and leaves, and the local client hears of it as of any other player.
+/// </summary>
+public class RemoteClient
+{
+	public readonly PhotonPlayer Player = new PhotonPlayer (RoomService.NextPlayerId++, false);
+	Room Room;
+
+	public void JoinOrCreateRoom (string name, string lobby)
+	{
+		RoomService.JoinOrCreate (Player, name, new RoomOptions (), lobby);
+		Room = RoomService.Rooms [name];
+	}
+
+	public void RaiseEvent (byte eventCode, object content)
+	{
+		RoomService.SendEvent (eventCode, content, Player.ID);
+		GameServer.ClientEvent (Room, eventCode, content, Player.ID);
+	}
+
+	public void LeaveRoom ()
+	{
+		Room.Players.Remove (Player);
+		GameServer.PlayerLeft (Room, Player);
 	}
 }

@@ -71,6 +71,17 @@ namespace AssemblyCSharp.Tests
 		}
 
 		[Fact]
+		public void APrivateGameJoinsTheNamedRoomThatAnotherClientCreated ()
+		{
+			Login ();
+			new RemoteClient ().JoinOrCreateRoom ("1001_4321", "private_table11");
+			Game.JoinPrivateGame (GameType.PRIVATE_TABLE, "1001_4321");
+			Engine.Step ();
+			Assert.Equal (new[] { "1001_4321", "2" }, new[] { PhotonNetwork.room.name, PhotonNetwork.room.playerCount.ToString () });
+			Assert.EndsWith ("RoomJoinSuccess ", Scene.Heard);
+		}
+
+		[Fact]
 		public void WebCallsReachTheServiceWithTheirFieldsForTheUserTheyName ()
 		{
 			Login ();
