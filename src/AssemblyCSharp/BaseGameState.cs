@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace AssemblyCSharp
 {
@@ -19,10 +20,15 @@ namespace AssemblyCSharp
 		public GameType GameType { get { return GameController.Instance.TypeOfGame; } }
 		public IEnumerable<PlayerController> AvailablePlayers { get { return PlayerContainer.Players; } }
 
-		/// <summary>Seats the joining player as a guest for the next hand and shows the seat.</summary>
+		/// <summary>Seats the joining player as a guest for the next hand and shows the seat with
+		/// the name and chips of its "profile".</summary>
 		public virtual void PlayerJoin (int PlayerPos, int PhotonID)
 		{
 			PlayerContainer.AddGuestPlayer (PlayerPos, PhotonID);
+			PhotonPlayer Joiner = PhotonPlayer.Find (PhotonID);
+			string Profile = Joiner == null ? null : (string)Joiner.customProperties ["profile"];
+			if (!string.IsNullOrEmpty (Profile))
+				PlayerContainer.Get (PlayerPos).SetData (JsonUtility.FromJson<PlayerDataModel> (Profile));
 			PlayerContainer.Get (PlayerPos).Show ();
 		}
 

@@ -36,6 +36,32 @@ namespace AssemblyCSharp.Tests
 
 		bool In<T> () where T : State { return Machine.CurrentState is T; }
 
+		/// <summary>A second client, "Friend" with 5000 chips, joins the player's room by its name.</summary>
+		static RemoteClient JoinFriend ()
+		{
+			Assert.True (Until (() => PhotonNetwork.room != null, 1));
+			RemoteClient friend = new RemoteClient ();
+			friend.Player.SetCustomProperties (new ExitGames.Client.Photon.Hashtable { { "profile", "{\"UserName\":\"Friend\",\"Chips\":\"5000\"}" } });
+			friend.JoinOrCreateRoom (PhotonNetwork.room.name, PhotonNetwork.room.Lobby);
+			return friend;
+		}
+
+		/// <summary>With one bot: Friend joins mid-hand, the player packs, and in the next hand the
+		/// bot deals and Friend, seat 2, moves first.</summary>
+		RemoteClient FriendInTheNextHand ()
+		{
+			Join ("normal", "1");
+			Assert.True (Until (In<MyTurn>));
+			RemoteClient friend = JoinFriend ();
+			Assert.True (Engine.Click ("PackButton") && Until (In<NextGameWaitState>) && Until (In<Player2TurnState>));
+			return friend;
+		}
+
+		static void Chaal (RemoteClient friend, string value)
+		{
+			friend.RaiseEvent (TableEvents.CHAAL, JsonUtility.ToJson (new TableMove { Value = value }));
+		}
+
 		static string Pot { get { return (string)PhotonNetwork.room.customProperties ["PotValue"]; } }
 
 		int Loser (int from, int to)
@@ -210,6 +236,33 @@ namespace AssemblyCSharp.Tests
 			Assert.Contains ("InviteNumberText text=\"" + code + "\"", Engine.Screen ());
 			Engine.Click ("InviteButton");
 			Assert.EndsWith ("Use my Code " + code, Machine.GetComponent<NativeShare> ().LastShared);
+			Assert.Empty (Errors);
+		}
+
+		[Fact]
+		public void APlayerJoiningMidHandShowsTheNameAndChipsOfItsProfile ()
+		{
+			Join ("normal");
+			Assert.True (Until (In<Player1TurnState>));
+			JoinFriend ();
+			Assert.True (Until (() => Seats.Get (3).gameObject.activeSelf, 1));
+			Assert.Equal (new[] { "Friend", "5K" }, new[] { Seats.Get (3).NameText.text, Seats.Get (3).ScoreText.text });
+			Assert.Empty (Errors);
+		}
+
+		[Fact]
+		public void PastTheMaxBlindMyTurnMakesMeSeenSoAnAutoChaalStakesSeen ()
+		{
+			RemoteClient friend = FriendInTheNextHand ();
+			Assert.True (Engine.Click ("ChaalButton"));
+			Chaal (friend, "800");
+			Assert.True (Until (In<MyTurn>));
+			PlayerController me = Seats.GetMePlayer ();
+			Assert.Equal (new[] { "1", "Chaal", "Seen" }, new[] { me.ChaalType.ToString (), Machine.GetComponent<TableController> ().ChaalButtonText.text, me.StateText.text });
+			Assert.Contains ("Seat0Card0 sprite=cards/" + me.Cards [0].Number, Engine.Screen ());
+			Assert.DoesNotContain ("Seat0SeeCards", Engine.Screen ());
+			Assert.True (Until (In<Player1TurnState>));
+			Assert.Equal (new[] { "1600", "seen" }, new[] { Machine.Game.PlayerTurnData.ChalValue, Machine.Game.PlayerTurnData.LastChalStatus });
 			Assert.Empty (Errors);
 		}
 	}
