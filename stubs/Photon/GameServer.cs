@@ -1,11 +1,13 @@
 // Stand-in for the room service's server-side game logic. When a player creates a room it seats
 // bots beside them and runs hands: deal, boot, turns with their timer, the pot ("PotValue"), every
-// move relayed to the room, packs, and the winner paid. It ranks no hands: the master client
-// compares them and sends the result. The events mirror src/AssemblyCSharp/TableEvents.cs.
+// move relayed to the room, packs, and the winner paid, with the chips in each player's "profile"
+// kept current. It ranks no hands: the master client compares them and sends the result; at the max
+// pot the players left show down in turn. The events mirror src/AssemblyCSharp/TableEvents.cs.
 // Settings: TABLE_BOTS (2), TABLE_SEED (none: a new deal each run), TABLE_TURN_TIME (15 s),
 // TABLE_ADMIN_SHARE (0 percent).
 using System;
 using System.Collections.Generic;
+using System.Text.Json.Nodes;
 using ExitGames.Client.Photon;
 using UnityEngine;
 
@@ -29,12 +31,14 @@ public static class GameServer
 	{
 		public int PhotonId;
 		public bool Bot, In, Seen;
+		/// <summary>The boot and stakes the seat has put in this hand.</summary>
+		public decimal Spent;
 	}
 
 	class Table
 	{
 		public readonly Seat[] Seats = new Seat[SEATS];
-		public long Boot = 100;
+		public long Boot = 100, MaxPot;
 		public int Dealer = -1, Turn = -1, Hands;
 		public decimal Pot, Stake;
 		public string Status;
@@ -102,7 +106,7 @@ public static class GameServer
 			return;
 		}
 		Send (PLAYER_LEFT, new Move { From = seat });
-		if (seat == t.Turn && t.Awaiting == TURN)
+		if (t.Awaiting == TURN && (seat == t.Turn || InCount (t) == 1))
 			EndOrNext (room, t);
 	}
 
@@ -159,7 +163,7 @@ public static class GameServer
 		List<int> deck = new List<int> ();
 		for (int n = 1; n <= 52; n++)
 			deck.Insert (Random.Next (deck.Count + 1), n);
-		Hand hand = new Hand { BootAmount = t.Boot, MaxBlind = t.Boot * 8, MaxChaal = t.Boot * MAX_CHAAL, MaxPot = t.Boot * 1024, PhotonIds = new int[SEATS] };
+		Hand hand = new Hand { BootAmount = t.Boot, MaxBlind = t.Boot * 8, MaxChaal = t.Boot * MAX_CHAAL, MaxPot = t.MaxPot = t.Boot * 1024, PhotonIds = new int[SEATS] };
 		foreach (Seat s in t.Seats)
 			if (s != null)
 				s.In = true;
@@ -169,6 +173,7 @@ public static class GameServer
 			if (s == null)
 				continue;
 			s.Seen = false;
+			s.Spent = t.Boot;
 			hand.PhotonIds [p] = s.PhotonId;
 			Card[] cards = { new Card { Number = deck [0] }, new Card { Number = deck [1] }, new Card { Number = deck [2] } };
 			deck.RemoveRange (0, 3);
@@ -189,7 +194,10 @@ public static class GameServer
 		int time = Setting ("TABLE_TURN_TIME", 15);
 		Send (TURN, new Move { From = t.Turn, Turn = new TurnData { Time = time, ChalValue = t.Stake > 0 ? t.Stake.ToString () : string.Empty, LastChalStatus = t.Status } });
 		t.Awaiting = TURN;
-		if (t.Seats [t.Turn].Bot)
+		if (t.Pot >= t.MaxPot)
+			// At the hand's max pot the one on turn shows the one before, at no stake, until one is left.
+			Play (room, t, SHOW, new Move { To = Next (t, t.Turn, -1), Value = "0", Type = t.Seats [t.Turn].Seen ? 1 : 0 });
+		else if (t.Seats [t.Turn].Bot)
 			Wait (t, BOT_DELAY, () => BotMove (room, t));
 		else
 			Wait (t, time + GRACE, () => Play (room, t, PACK, new Move ()));
@@ -204,8 +212,24 @@ public static class GameServer
 		int winner = Next (t, 0, 1);
 		decimal admin = t.Pot * Setting ("TABLE_ADMIN_SHARE", 0) / 100;
 		Send (HAND_END, new Move { From = winner, Value = (t.Pot - admin).ToString (), Share = admin.ToString () });
+		foreach (Seat s in t.Seats)
+			if (s != null && !s.Bot)
+				KeepChips (room, s.PhotonId, (s == t.Seats [winner] ? t.Pot - admin : 0) - s.Spent);
 		t.Turn = -1;
+		t.Due = -1;
 		t.Awaiting = GAME_COMPLETE;
+	}
+
+	/// <summary>Keeps the chips in a player's "profile", where a hand's start reads them, current.</summary>
+	static void KeepChips (Room room, int photonId, decimal change)
+	{
+		PhotonPlayer player = room.Players.Find (p => p.ID == photonId);
+		string json = player == null ? null : (string)player.customProperties ["profile"];
+		if (string.IsNullOrEmpty (json))
+			return;
+		JsonNode profile = JsonNode.Parse (json);
+		profile ["Chips"] = (decimal.Parse ((string)profile ["Chips"]) + change).ToString ();
+		player.SetCustomProperties (new Hashtable { { "profile", profile.ToJsonString () } });
 	}
 
 	/// <summary>A bot sees, then shows when two are left after the first stake, asks one side-show
@@ -240,6 +264,7 @@ public static class GameServer
 		}
 		decimal value = decimal.Parse (move.Value);
 		t.Stake = value;
+		t.Seats [t.Turn].Spent += value;
 		t.Status = code == SHOW ? "show" : code == SIDE_SHOW ? "side_show" : move.Type == 1 ? "seen" : "blind";
 		SetPot (room, t, t.Pot + value);
 		Send (code, new Move { From = t.Turn, To = move.To, Value = move.Value, Type = move.Type });

@@ -215,11 +215,10 @@ namespace AssemblyCSharp.Tests
 		{
 			Join ("normal");
 			SeeChaalAndGetASideShowRequest ();
-			Seats.GetMePlayer ().SetHammers (40);
 			Assert.True (Engine.Click ("SideShowReject") && Until (In<MyTurn>));
 			int loser = Loser (0, 2);
 			Assert.True (Engine.Click ("HammerViewButton"));
-			Assert.Equal (25, Seats.GetMePlayer ().Hammers);
+			Assert.Equal (15, Seats.GetMePlayer ().Hammers);
 			Assert.True (Until (() => Seats.Get (0).HammerView.activeSelf));
 			Assert.True (Until (() => Seats.Get (2).HammerView.activeSelf, 2));
 			Assert.False (Seats.Get (0).HammerView.activeSelf);
@@ -263,6 +262,44 @@ namespace AssemblyCSharp.Tests
 			Assert.DoesNotContain ("Seat0SeeCards", Engine.Screen ());
 			Assert.True (Until (In<Player1TurnState>));
 			Assert.Equal (new[] { "1600", "seen" }, new[] { Machine.Game.PlayerTurnData.ChalValue, Machine.Game.PlayerTurnData.LastChalStatus });
+			Assert.Empty (Errors);
+		}
+
+		[Fact]
+		public void APlayerLeavingOffTurnWithOneLeftEndsTheHandForThatOne ()
+		{
+			RemoteClient friend = FriendInTheNextHand ();
+			Chaal (friend, "100");
+			Assert.True (Until (In<MyTurn>) && Engine.Click ("PackButton") && Until (In<Player1TurnState>));
+			friend.LeaveRoom ();
+			Assert.True (Until (In<WinnerState>, 1));
+			Assert.Equal (new[] { "1", "400" }, new[] { Machine.Game.WinnerPosition.ToString (), Machine.Game.PlayerShareWonChip });
+			Assert.True (Until (In<SetDealerCardsState>));
+			Assert.Empty (Errors);
+		}
+
+		[Fact]
+		public void AtTheMaxPotTheHandsLeftShowDownAndTheBestTakesThePot ()
+		{
+			Join ("normal", "3");
+			Assert.True (Until (In<MyTurn>) && Engine.Click ("PackButton"));
+			Assert.True (Until (In<WinnerState>, 1200));
+			Assert.True (decimal.Parse (Pot) >= 102400);
+			CardContainer[] hands = Array.ConvertAll (new[] { 1, 2, 3 }, seat => new CardContainer { Cards = Seats.Get (seat).Cards, Position = seat });
+			Assert.Equal (CardGenerator.GetWinnerFinal (hands).Position, Machine.Game.WinnerPosition);
+			Assert.True (Until (In<SetDealerCardsState>));
+			Assert.Empty (Errors);
+		}
+
+		[Fact]
+		public void OnAPrivateTableTheNextHandStartsFromTheChipsTheLastEndedWith ()
+		{
+			Join ("private", "1");
+			Assert.True (Until (In<MyTurn>) && Engine.Click ("SeeCardsButton") && Engine.Click ("ShowButton"));
+			Assert.True (Until (In<NextGameWaitState>));
+			decimal chips = Seats.GetMePlayer ().GetScore ();
+			Assert.True (Until (In<SetDealerCardsState>));
+			Assert.Equal (chips - 100, Seats.GetMePlayer ().GetScore ());
 			Assert.Empty (Errors);
 		}
 	}
