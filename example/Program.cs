@@ -17,7 +17,7 @@ namespace Example
 
 		/// <summary>
 		/// Registers the scenes and loads the login scene. With a table type ("normal", "open",
-		/// "joker", "muflis", "private"), choose_scene stands in for the menu and joins that table.
+		/// "joker", "muflis", "ak47", "hukum", "private"), choose_scene stands in for the menu and joins that table.
 		/// </summary>
 		public static void Start (string tableType)
 		{

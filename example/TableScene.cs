@@ -113,8 +113,8 @@ namespace Example
 		}
 
 		/// <summary>
-		/// Builds the table, then joins a table of that type: normal, open, joker, muflis, or
-		/// private (a new private table named after the saved user id and a 4-character code).
+		/// Builds the table, then joins a table of that type: normal, open, joker, muflis, ak47,
+		/// hukum, or private (a new private table named after the saved user id and a 4-character code).
 		/// </summary>
 		public static void BuildAndJoin (string tableType)
 		{
@@ -131,6 +131,12 @@ namespace Example
 				break;
 			case "muflis":
 				GameController.Instance.JoinGame (GameType.MUFLIS_TABLE);
+				break;
+			case "ak47":
+				GameController.Instance.JoinGame (GameType.AK47_TABLE);
+				break;
+			case "hukum":
+				GameController.Instance.JoinGame (GameType.HUKUM);
 				break;
 			case "private":
 				string code = new System.Random ().Next (10000).ToString ("D4");

@@ -417,6 +417,10 @@ namespace AssemblyCSharp
 			} else if(Type == GameType.MUFLIS_TABLE)
 			{
 				LobbyName = "muflis_table11";
+			} else if (Type == GameType.AK47_TABLE) {
+				LobbyName = "ak47_table11";
+			} else if (Type == GameType.HUKUM) {
+				LobbyName = "hukum_table11";
 			}
 
 			if (CreateRoom) {

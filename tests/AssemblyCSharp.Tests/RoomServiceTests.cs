@@ -68,6 +68,12 @@ namespace AssemblyCSharp.Tests
 			Assert.Equal (new[] { "x_AB12", "private_table11" }, new[] { PhotonNetwork.room.name, PhotonNetwork.room.Lobby });
 			string profile = (string)PhotonNetwork.player.customProperties ["profile"];
 			Assert.Equal (PlayerConfig.GetPlayerData ().UserID, JsonUtility.FromJson<PlayerDataModel> (profile).UserID);
+			Game.JoinGame (GameType.AK47_TABLE);
+			Engine.RunFrames (2);
+			string ak47 = PhotonNetwork.room.Lobby;
+			Game.JoinGame (GameType.HUKUM);
+			Engine.RunFrames (2);
+			Assert.Equal (new[] { "ak47_table11", "hukum_table11" }, new[] { ak47, PhotonNetwork.room.Lobby });
 		}
 
 		[Fact]
