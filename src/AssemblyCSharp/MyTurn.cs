@@ -267,6 +267,8 @@ namespace AssemblyCSharp
             }
             else
             {
+                ForcedSideShow = false;
+                TableController.HideShowButton();
                 TableController.HideHammerView();
             }
 

@@ -46,20 +46,27 @@ namespace AssemblyCSharp.Tests
 			return friend;
 		}
 
-		/// <summary>With one bot: Friend joins mid-hand, the player packs, and in the next hand the
-		/// bot deals and Friend, seat 2, moves first.</summary>
-		RemoteClient FriendInTheNextHand ()
+		/// <summary>With one bot: Friend (seat 2, and seat 3 when two are asked for) joins mid-hand,
+		/// the player packs, and in the next hand the bot deals and seat 2 moves first.</summary>
+		RemoteClient[] FriendsInTheNextHand (int count)
 		{
 			Join ("normal", "1");
 			Assert.True (Until (In<MyTurn>));
-			RemoteClient friend = JoinFriend ();
+			RemoteClient[] friends = new RemoteClient[count];
+			for (int i = 0; i < count; i++)
+				friends [i] = JoinFriend ();
 			Assert.True (Engine.Click ("PackButton") && Until (In<NextGameWaitState>) && Until (In<Player2TurnState>));
-			return friend;
+			return friends;
 		}
 
-		static void Chaal (RemoteClient friend, string value)
+		RemoteClient FriendInTheNextHand ()
 		{
-			friend.RaiseEvent (TableEvents.CHAAL, JsonUtility.ToJson (new TableMove { Value = value }));
+			return FriendsInTheNextHand (1) [0];
+		}
+
+		static void Chaal (RemoteClient friend, string value, int type = 0)
+		{
+			friend.RaiseEvent (TableEvents.CHAAL, JsonUtility.ToJson (new TableMove { Value = value, Type = type }));
 		}
 
 		static string Pot { get { return (string)PhotonNetwork.room.customProperties ["PotValue"]; } }
@@ -207,6 +214,23 @@ namespace AssemblyCSharp.Tests
 			Assert.True (Until (In<Player1TurnState>, 0.5f));
 			Assert.DoesNotContain ("SideShowFromView", Engine.Screen ());
 			Assert.Equal (3, Seats.GetActivePlayers ().Count);
+			Assert.Empty (Errors);
+		}
+
+		[Fact]
+		public void WhenTheSeenPlayerBeforeMeLeavesAndABlindOneIsBeforeMeNowNoSideShowIsOffered ()
+		{
+			RemoteClient[] friends = FriendsInTheNextHand (2);
+			Chaal (friends [0], "100");
+			Assert.True (Until (In<Player3TurnState>));
+			friends [1].RaiseEvent (TableEvents.SEEN, null);
+			Chaal (friends [1], "200", 1);
+			Assert.True (Until (In<MyTurn>) && Engine.Click ("SeeCardsButton"));
+			Engine.RunSeconds (0.2f);
+			Assert.Contains ("ShowButtonText text=\"Side Show\"", Engine.Screen ());
+			friends [1].LeaveRoom ();
+			Engine.RunSeconds (0.2f);
+			Assert.False (Engine.Click ("ShowButton"));
 			Assert.Empty (Errors);
 		}
 
