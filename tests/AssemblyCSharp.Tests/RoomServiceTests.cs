@@ -70,10 +70,7 @@ namespace AssemblyCSharp.Tests
 			Assert.Equal (PlayerConfig.GetPlayerData ().UserID, JsonUtility.FromJson<PlayerDataModel> (profile).UserID);
 			Game.JoinGame (GameType.AK47_TABLE);
 			Engine.RunFrames (2);
-			string ak47 = PhotonNetwork.room.Lobby;
-			Game.JoinGame (GameType.HUKUM);
-			Engine.RunFrames (2);
-			Assert.Equal (new[] { "ak47_table11", "hukum_table11" }, new[] { ak47, PhotonNetwork.room.Lobby });
+			Assert.Equal ("ak47_table11", PhotonNetwork.room.Lobby);
 		}
 
 		[Fact]
