@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace AssemblyCSharp
@@ -147,7 +148,7 @@ namespace AssemblyCSharp
 		/// <summary>The current turn state's animation of a chaal, show, side-show or hammer.</summary>
 		static IEnumerator Play (BaseGameState state, byte code, TableMove move, Delegates.ActionFinish finish)
 		{
-			decimal value = Convert.ToDecimal (move.Value);
+			decimal value = Convert.ToDecimal (move.Value, CultureInfo.InvariantCulture);
 			MyTurn mine = state as MyTurn;
 			TurnBaseState other = state as TurnBaseState;
 			switch (code) {
@@ -212,7 +213,7 @@ namespace AssemblyCSharp
 
 		void Raise (byte code, decimal chaalValue, int chaalType, int from, int to)
 		{
-			Raise (code, new TableMove { From = from, To = to, Value = chaalValue.ToString (), Type = chaalType });
+			Raise (code, new TableMove { From = from, To = to, Value = chaalValue.ToString (CultureInfo.InvariantCulture), Type = chaalType });
 		}
 
 		public void SendStartGameEvent () { Raise (TableEvents.START_GAME, null); }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using AssemblyCSharp;
 
@@ -305,9 +306,9 @@ namespace AssemblyCSharp
             string ChalValue = Game.PlayerTurnData.ChalValue;
             if (!string.IsNullOrEmpty(ChalValue))
             {
-                // ChalValue must be a decimal string, because Convert.ToDecimal throws a
-                // FormatException otherwise.
-                PreviousStack = Convert.ToDecimal(ChalValue);
+                // ChalValue must be a decimal string with a point, whatever the device's locale,
+                // because Convert.ToDecimal throws a FormatException otherwise.
+                PreviousStack = Convert.ToDecimal(ChalValue, CultureInfo.InvariantCulture);
                 switch (Game.PlayerTurnData.LastChalStatus) {
                 case "blind":
                     PreviousChaalType = 0;

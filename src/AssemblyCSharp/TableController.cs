@@ -2,6 +2,7 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 using UnityEngine.SceneManagement;
 
 namespace AssemblyCSharp {
@@ -767,10 +768,10 @@ namespace AssemblyCSharp {
 			
 			PotPanel.HidePot ();
 			AnimPotPanel.transform.position = PotPanel.gameObject.transform.position;
-			AnimPotPanel.GetComponent<PotPanelPlaceholder>().setPotValue(CommonUtils.getCoinsInWord (Convert.ToDecimal(Game.PlayerShareWonChip)));
+			AnimPotPanel.GetComponent<PotPanelPlaceholder>().setPotValue(CommonUtils.getCoinsInWord (Convert.ToDecimal(Game.PlayerShareWonChip, CultureInfo.InvariantCulture)));
 
 			AnimPotPanel_Dealer.transform.position = PotPanel.gameObject.transform.position;
-			AnimPotPanel_Dealer.GetComponent<PotPanelPlaceholder>().setPotValue(CommonUtils.getCoinsInWord (Convert.ToDecimal(Game.AdminShareWonChip)));
+			AnimPotPanel_Dealer.GetComponent<PotPanelPlaceholder>().setPotValue(CommonUtils.getCoinsInWord (Convert.ToDecimal(Game.AdminShareWonChip, CultureInfo.InvariantCulture)));
 
 			while (true) {
 				AnimPotPanel.transform.position = Vector3.MoveTowards (AnimPotPanel.transform.position, Dest, Time.deltaTime * 1000);
@@ -815,7 +816,7 @@ namespace AssemblyCSharp {
 			Total = TableChipsValue+AddValue;
 			if (UpdateFromProperty) {
 				string Current_PotValue = (String)PhotonNetwork.room.customProperties["PotValue"];
-				decimal Actual = Convert.ToDecimal (Current_PotValue);
+				decimal Actual = Convert.ToDecimal (Current_PotValue, CultureInfo.InvariantCulture);
 				if (Total > Actual) {
 					Total = Actual;
 				}

@@ -2,6 +2,7 @@ using Facebook.Unity;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -73,7 +74,7 @@ namespace AssemblyCSharp
 				} 
 				else {
 					// The credit is PlayerShareWonChip, not the table total.
-					Score += Convert.ToDecimal (Game.PlayerShareWonChip);
+					Score += Convert.ToDecimal (Game.PlayerShareWonChip, CultureInfo.InvariantCulture);
 					Player.SetScore (Score);
 				}
 				string GameId = (string) PhotonNetwork.room.customProperties[ "game_id" ];

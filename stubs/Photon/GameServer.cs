@@ -7,6 +7,7 @@
 // TABLE_ADMIN_SHARE (0 percent).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.Json.Nodes;
 using ExitGames.Client.Photon;
 using UnityEngine;
@@ -133,7 +134,7 @@ public static class GameServer
 	static void SetPot (Room room, Table t, decimal pot)
 	{
 		t.Pot = pot;
-		room.SetCustomProperties (new Hashtable { { "PotValue", pot.ToString () } });
+		room.SetCustomProperties (new Hashtable { { "PotValue", pot.ToString (CultureInfo.InvariantCulture) } });
 	}
 
 	static int InCount (Table t)
@@ -192,7 +193,7 @@ public static class GameServer
 	{
 		t.Turn = Next (t, t.Turn < 0 ? t.Dealer : t.Turn, 1);
 		int time = Setting ("TABLE_TURN_TIME", 15);
-		Send (TURN, new Move { From = t.Turn, Turn = new TurnData { Time = time, ChalValue = t.Stake > 0 ? t.Stake.ToString () : string.Empty, LastChalStatus = t.Status } });
+		Send (TURN, new Move { From = t.Turn, Turn = new TurnData { Time = time, ChalValue = t.Stake > 0 ? t.Stake.ToString (CultureInfo.InvariantCulture) : string.Empty, LastChalStatus = t.Status } });
 		t.Awaiting = TURN;
 		if (t.Pot >= t.MaxPot)
 			// At the hand's max pot the one on turn shows the one before, at no stake, until one is left.
@@ -211,7 +212,7 @@ public static class GameServer
 		}
 		int winner = Next (t, 0, 1);
 		decimal admin = t.Pot * Setting ("TABLE_ADMIN_SHARE", 0) / 100;
-		Send (HAND_END, new Move { From = winner, Value = (t.Pot - admin).ToString (), Share = admin.ToString () });
+		Send (HAND_END, new Move { From = winner, Value = (t.Pot - admin).ToString (CultureInfo.InvariantCulture), Share = admin.ToString (CultureInfo.InvariantCulture) });
 		foreach (Seat s in t.Seats)
 			if (s != null && !s.Bot)
 				KeepChips (room, s.PhotonId, (s == t.Seats [winner] ? t.Pot - admin : 0) - s.Spent);
@@ -228,7 +229,7 @@ public static class GameServer
 		if (string.IsNullOrEmpty (json))
 			return;
 		JsonNode profile = JsonNode.Parse (json);
-		profile ["Chips"] = (decimal.Parse ((string)profile ["Chips"]) + change).ToString ();
+		profile ["Chips"] = (decimal.Parse ((string)profile ["Chips"], CultureInfo.InvariantCulture) + change).ToString (CultureInfo.InvariantCulture);
 		player.SetCustomProperties (new Hashtable { { "profile", profile.ToJsonString () } });
 	}
 
@@ -243,7 +244,7 @@ public static class GameServer
 		}
 		decimal stake = t.Stake == 0 ? t.Boot * 2 : t.Status == "blind" ? t.Stake * 2 : t.Stake;
 		int previous = Next (t, t.Turn, -1);
-		Move move = new Move { To = previous, Value = Math.Min (stake, t.Boot * MAX_CHAAL).ToString (), Type = 1 };
+		Move move = new Move { To = previous, Value = Math.Min (stake, t.Boot * MAX_CHAAL).ToString (CultureInfo.InvariantCulture), Type = 1 };
 		if (InCount (t) == 2 && t.Stake > 0)
 			Play (room, t, SHOW, move);
 		else if (!t.SideShowDone && !t.Seats [previous].Bot && t.Seats [previous].Seen)
@@ -262,7 +263,7 @@ public static class GameServer
 			t.Awaiting = PACK_TURN;
 			return;
 		}
-		decimal value = decimal.Parse (move.Value);
+		decimal value = decimal.Parse (move.Value, CultureInfo.InvariantCulture);
 		t.Stake = value;
 		t.Seats [t.Turn].Spent += value;
 		t.Status = code == SHOW ? "show" : code == SIDE_SHOW ? "side_show" : move.Type == 1 ? "seen" : "blind";

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -286,6 +287,25 @@ namespace AssemblyCSharp.Tests
 			Assert.DoesNotContain ("Seat0SeeCards", Engine.Screen ());
 			Assert.True (Until (In<Player1TurnState>));
 			Assert.Equal (new[] { "1600", "seen" }, new[] { Machine.Game.PlayerTurnData.ChalValue, Machine.Game.PlayerTurnData.LastChalStatus });
+			Assert.Empty (Errors);
+		}
+
+		[Fact]
+		public void UnderACommaLocaleAFractionalStakeIsReadAndSentWithItsPoint ()
+		{
+			RemoteClient friend = FriendInTheNextHand ();
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo ("de-DE");
+			try {
+				Chaal (friend, "150.5");
+				Assert.True (Until (In<MyTurn>));
+				TableController table = Machine.GetComponent<TableController> ();
+				Assert.Equal (new[] { "450.5", "150.5" }, new[] { table.TableChips.text, table.ChaalAmountText.text });
+				Assert.True (Engine.Click ("ChaalButton") && Until (In<Player1TurnState>));
+				Assert.Equal (601m, decimal.Parse (Pot, CultureInfo.InvariantCulture));
+			} finally {
+				CultureInfo.CurrentCulture = culture;
+			}
 			Assert.Empty (Errors);
 		}
 
