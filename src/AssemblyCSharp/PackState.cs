@@ -36,13 +36,13 @@ namespace AssemblyCSharp
             if (PackPlayerPosition != -1)
             {
                 PlayerController Player = PlayerContainer.Get(PackPlayerPosition);
-                Player.PlayerType = 1;
-                Player.ResetCardImages();
-                Player.GetComponent<DisabledState>().DeActiveState();
                 PlayerContainer.PackPlayer(PackPlayerPosition);
 
                 if(Player != null)
                 {
+                    Player.PlayerType = 1;
+                    Player.ResetCardImages();
+                    Player.GetComponent<DisabledState>().DeActiveState();
                     // A folding local player also loses the pack, chaal and amount controls and
                     // sees the table limits instead.
                     if(Player is MyPlayerController)

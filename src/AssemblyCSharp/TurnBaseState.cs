@@ -124,8 +124,8 @@ namespace AssemblyCSharp
 			Game.PreviousStack = ChaalValue;
 			Game.PreviousChaalType = ChaalType;
 			PlayerController Player = PlayerContainer.Get (PlayerPosition);
-			Player.ShowChaalAmountView (ChaalValue,ChaalType);
 			if (Player != null) {
+				Player.ShowChaalAmountView (ChaalValue,ChaalType);
 				Player.PreviousChaal = ChaalValue;
 				decimal Score = Player.GetScore ();
 				Player.SetScore (Score - ChaalValue );
