@@ -175,9 +175,11 @@ namespace AssemblyCSharp.Tests
 			Join ("normal", "1");
 			Assert.True (Until (In<MyTurn>));
 			Assert.Contains ("ShowButtonText text=\"Show\"", Engine.Screen ());
-			int loser = Loser (0, 1);
+			int loser = Loser (0, 1), index = Seats.GetMePlayer ().transform.GetSiblingIndex ();
 			Assert.True (Engine.Click ("ShowButton") && Until (In<WinnerState>));
 			Assert.Equal (1 - loser, Machine.Game.WinnerPosition);
+			Assert.True (Until (In<NextGameWaitState>));
+			Assert.Equal (index, Seats.GetMePlayer ().transform.GetSiblingIndex ());
 			Assert.Empty (Errors);
 		}
 
