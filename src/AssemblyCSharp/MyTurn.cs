@@ -136,9 +136,10 @@ namespace AssemblyCSharp
             }
 
             // A blind player past the blind limit gets CardSee posted. CardSeeEvent then
-            // recomputes the stakes as seen.
+            // recomputes the stakes as seen, and the money check is redone on the seen stake.
             if (PlayerTurn.ChaalType == 0 && Game.MaxBlindLimitCrossed()) {
                 this.PostNotification("PlayerController.CardSee");
+                hasEnoughMoney = PlayerScore >= TableController.GetCurrentChaal();
             }
 
             // Auto-chaal runs before auto-pack and uses up the one-action guard. The delayed

@@ -293,6 +293,19 @@ namespace AssemblyCSharp.Tests
 		}
 
 		[Fact]
+		public void PastTheMaxBlindAnAutoChaalIAmShortOfTheSeenStakeForIsNotSent ()
+		{
+			RemoteClient friend = FriendInTheNextHand ();
+			Assert.True (Engine.Click ("ChaalButton"));
+			Seats.GetMePlayer ().SetScore (1000);
+			Chaal (friend, "800");
+			Assert.True (Until (In<MyTurn>));
+			Engine.RunSeconds (1);
+			Assert.True (In<MyTurn> () && Seats.GetMePlayer ().GetScore () == 1000);
+			Assert.Empty (Errors);
+		}
+
+		[Fact]
 		public void UnderACommaLocaleAFractionalStakeIsReadAndSentWithItsPoint ()
 		{
 			RemoteClient friend = FriendInTheNextHand ();
