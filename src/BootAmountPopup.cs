@@ -100,7 +100,7 @@ public class BootAmountPopup : MonoBehaviour
             // on the tape.
             SelectionSlider.value = (float)counter;
             GameObject newMeasurementTapeObject = Instantiate(MeasurementTape, ScalBarParent.transform, false);
-            newMeasurementTapeObject.transform.transform.position = new Vector2(SliderHandle.transform.position.x, ScalBarParent.transform.position.y);
+            newMeasurementTapeObject.transform.position = new Vector2(SliderHandle.transform.position.x, ScalBarParent.transform.position.y);
             newMeasurementTapeObject.transform.GetChild(0).GetComponent<Text>().text = counter.ToString();
             counter += BootDiffrence;
         }

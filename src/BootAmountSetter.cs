@@ -44,7 +44,7 @@ public class BootAmountSetter : MonoBehaviour
         itemCount = AvtarData.Length;
         for (int i = 0; i < 20; i++)
         {
-            GameObject cell = (GameObject)Instantiate(CellPrefab);
+            GameObject cell = Instantiate(CellPrefab);
             // Passing false keeps the prefab's local layout instead of its world position.
             cell.transform.SetParent(this.gameObject.transform, false);
             BootAmountHandler NowBooAmount = cell.GetComponent<BootAmountHandler>();

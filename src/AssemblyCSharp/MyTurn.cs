@@ -356,7 +356,7 @@ namespace AssemblyCSharp
                         IntChaalValue = Game.MaxChaal;
                     }
 
-                    MaxChalValue = new decimal(2) * IntChaalValue;
+                    MaxChalValue = 2 * IntChaalValue;
 
                     if(MaxChalValue > Game.MaxChaal && !bInfinityChaal)
                     {
@@ -415,7 +415,7 @@ namespace AssemblyCSharp
                         IntChaalValue = Game.MaxChaal;
                     }
 
-                    MaxChalValue = new decimal(2) * IntChaalValue;
+                    MaxChalValue = 2 * IntChaalValue;
 
                     if(MaxChalValue > Game.MaxChaal && !bInfinityChaal)
                     {
@@ -480,7 +480,7 @@ namespace AssemblyCSharp
                         IntChaalValue = Game.MaxChaal;
                     }
 
-                    MaxChalValue = new decimal(2) * IntChaalValue;
+                    MaxChalValue = 2 * IntChaalValue;
                     if(MaxChalValue > Game.MaxChaal && !bInfinityChaal)
                     {
                         MaxChalValue = Game.MaxChaal;

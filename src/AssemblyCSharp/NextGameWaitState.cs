@@ -162,7 +162,7 @@ namespace AssemblyCSharp
 
                 customProps = photonPlayer.customProperties;
 
-                string PlayerDataJson = ((string)customProps["profile"]);
+                string PlayerDataJson = (string)customProps["profile"];
 
                 VLog.d("PlayerDataJson", PlayerDataJson);
                 PlayerContainer.Get(PlayerPos).Show();

@@ -29,7 +29,7 @@ namespace AssemblyCSharp
 			TableController.PotPanel.ShowPot();
 			TableController.PotPanel.startShowPotAnimation ();
 			TableController.ShowFooterview ();
-			TableController.ShowGameLimitView ((decimal)Game.MaxBlind, Game.MaxChaal, Game.BootAmount, Game.MaxPot);
+			TableController.ShowGameLimitView (Game.MaxBlind, Game.MaxChaal, Game.BootAmount, Game.MaxPot);
 		}
 
 		public override void Exit ()

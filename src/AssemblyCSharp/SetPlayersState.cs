@@ -53,7 +53,7 @@ namespace AssemblyCSharp
 					string profileJsonStr = (string)props [ "profile" ];
 					// A missing or empty profile leaves the seat's data as it was.
 					if (!string.IsNullOrEmpty (profileJsonStr)) {
-						PlayerDataModel PlayerDataModel = (PlayerDataModel)JsonUtility.FromJson<PlayerDataModel> (profileJsonStr);
+						PlayerDataModel PlayerDataModel = JsonUtility.FromJson<PlayerDataModel> (profileJsonStr);
 						PlayerController.SetData (PlayerDataModel);
 					}
 				}

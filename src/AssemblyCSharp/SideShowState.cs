@@ -164,7 +164,7 @@ namespace AssemblyCSharp
 					TableController.HidePackButton ();
 					TableController.HideChaalAmountView ();
 					TableController.HideChaalButton ();
-					TableController.ShowGameLimitView ((decimal)Game.MaxBlind, Game.MaxChaal, Game.BootAmount, Game.MaxPot);
+					TableController.ShowGameLimitView (Game.MaxBlind, Game.MaxChaal, Game.BootAmount, Game.MaxPot);
 				} else {
 					PlayerController.HideSeeCardsobject ();
 					PlayerController.ShowPackObject ();
