@@ -487,7 +487,7 @@ namespace AssemblyCSharp
 		}
 
 		public void RandomRoomJoinFailed () {
-			VLog.d (new string[]{ "GameContrller", "RandomRoomJoinFailed" });
+			VLog.d ("GameContrller", "RandomRoomJoinFailed");
 			JoinGame (true);
 		}
 

@@ -22,10 +22,7 @@ namespace AssemblyCSharp
 		public override void Enter ()
 		{
 			base.Enter ();
-			VLog.d (new string[] {
-				"SetDealerCardsState",
-				"Enter"
-			});
+			VLog.d ("SetDealerCardsState", "Enter");
 			TableController.PotPanel.ShowPot();
 			TableController.PotPanel.startShowPotAnimation ();
 			TableController.ShowFooterview ();
@@ -35,10 +32,7 @@ namespace AssemblyCSharp
 		public override void Exit ()
 		{
 			base.Exit ();
-			VLog.d (new string[] {
-				"SetDealerCardsState",
-				"Exit"
-			});
+			VLog.d ("SetDealerCardsState", "Exit");
 			TableController.HideGameLimitView ();
 		}
 

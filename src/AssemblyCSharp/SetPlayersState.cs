@@ -14,7 +14,7 @@ namespace AssemblyCSharp
 		public override void Enter ()
 		{
 			base.Enter ();
-			VLog.d(new string[]{ "SetPlayersState", "Enter" });
+			VLog.d ("SetPlayersState", "Enter");
 			foreach (PlayerController PlayerContoller in PlayerContainer.GetActivePlayers ()) {
 				PlayerContoller.Show ();
 				// On open and joker tables only the local player's own chip count stays visible.
@@ -31,7 +31,7 @@ namespace AssemblyCSharp
 		public override void Exit ()
 		{
 			base.Exit ();
-			VLog.d (new string[]{ "SetPlayersState", "Exit" });
+			VLog.d ("SetPlayersState", "Exit");
 		}
 		void SetUserData (int PhotonID, PlayerController PlayerController)
 		{

@@ -30,10 +30,7 @@ namespace AssemblyCSharp
 		{
 			base.Enter ();
 			BotLogicCoroutine = null;
-			VLog.d (new string[] {
-				"TurnBaseState",
-				"Enter"
-			});
+			VLog.d ("TurnBaseState", "Enter");
 			int Position = Game.GetPlayerTurnPosition ();
 			PlayerPosition = Position;
 			// A position of -1 means no one holds the turn, so no timer is shown.
@@ -47,10 +44,7 @@ namespace AssemblyCSharp
 		public override void Exit ()
 		{
 			base.Exit ();
-			VLog.d (new string[] {
-				"TurnBaseState",
-				"Exit"
-			});
+			VLog.d ("TurnBaseState", "Exit");
 			Stop();
 		}
 
