@@ -32,8 +32,7 @@ public class BootAmountSetter : MonoBehaviour
         {
             for (int i = 0; i < list.Count; i++)
             {
-                GameObject obj = list[i];
-                Destroy(obj);
+                Destroy(list[i]);
             }
         }
 

@@ -295,8 +295,6 @@ namespace AssemblyCSharp
 
 		public void GetGameTableRules()
 		{
-			PlayerDataModel PlayerData = PlayerConfig.GetPlayerData ();
-
 			Dictionary<string, string> Prop = new Dictionary<string, string> ();
 			PhotonInstance.WebRPC ("getGameTableRules", Prop);
 		}
@@ -324,8 +322,6 @@ namespace AssemblyCSharp
 
 		public void GetRangeData()
 		{
-			PlayerDataModel PlayerData = PlayerConfig.GetPlayerData ();
-			string UserId = PlayerData.UserID;
 			Dictionary<string, string> Prop = new Dictionary<string, string> ();
 			PhotonInstance.WebRPC ("getstageplan", Prop);
 		}
@@ -352,8 +348,6 @@ namespace AssemblyCSharp
 
 		public void GetCommonData()
 		{
-			PlayerDataModel PlayerData = PlayerConfig.GetPlayerData ();
-
 			string Platform = string.Empty;
 
 			if (Application.platform == RuntimePlatform.Android) {

@@ -56,15 +56,11 @@ namespace AssemblyCSharp
             TableController.DisablePackChaalCheckbox();
             TableController.DisableShowCheckbox();
 
-            // The local variable shadows the field. Both are set, because the handlers below read
-            // the field.
-            int PlayerPosition = Game.GetPlayerTurnPosition();
-            this.PlayerPosition = PlayerPosition;
+            PlayerPosition = Game.GetPlayerTurnPosition();
             PlayerController PlayerTurn = PlayerContainer.Get(PlayerPosition);
 
             // The previous active player is the target of show, side-show and hammer.
-            int PreviousPlayerPosition = PlayerContainer.FindPreviousPlayer(PlayerPosition);
-            this.PreviousPlayerPosition = PreviousPlayerPosition;
+            PreviousPlayerPosition = PlayerContainer.FindPreviousPlayer(PlayerPosition);
             PlayerController PreviousPlayerTurn = PlayerContainer.Get(PreviousPlayerPosition);
 
             PlayerTurn.ResetBackgroundImage();
@@ -219,8 +215,7 @@ namespace AssemblyCSharp
         {
             PlayerController PlayerTurn = PlayerContainer.Get(PlayerPosition);
 
-            int PreviousPlayerPosition = PlayerContainer.FindPreviousPlayer(PlayerPosition);
-            this.PreviousPlayerPosition = PreviousPlayerPosition;
+            PreviousPlayerPosition = PlayerContainer.FindPreviousPlayer(PlayerPosition);
             PlayerController PreviousPlayerTurn = PlayerContainer.Get(PreviousPlayerPosition);
 
             List<PlayerController> ChaalPlayers = PlayerContainer.GetActivePlayers();
@@ -254,8 +249,7 @@ namespace AssemblyCSharp
 
             PlayerController PlayerTurn = PlayerContainer.Get(PlayerPosition);
 
-            int PreviousPlayerPosition = PlayerContainer.FindPreviousPlayer(PlayerPosition);
-            this.PreviousPlayerPosition = PreviousPlayerPosition;
+            PreviousPlayerPosition = PlayerContainer.FindPreviousPlayer(PlayerPosition);
             PlayerController PreviousPlayerTurn = PlayerContainer.Get(PreviousPlayerPosition);
 
             List<PlayerController> ChaalPlayers = PlayerContainer.GetActivePlayers();
@@ -292,7 +286,7 @@ namespace AssemblyCSharp
         /// boot 10 and a previous seen stake of 40. A blind player gets min 20 and max 40, or max
         /// 30 when MaxChaal is 30.
         /// </summary>
-        void SetChaalAmount(long MyChaalType, int PlayerPosition, out decimal MinChaalValue, out decimal MaxChaalValue)
+        void SetChaalAmount(long MyChaalType, int PlayerPosition, out decimal MinChalValue, out decimal MaxChalValue)
         {
             PlayerController PlayerTurn = PlayerContainer.Get(PlayerPosition);
 
@@ -331,8 +325,8 @@ namespace AssemblyCSharp
             decimal PlayerScore = PlayerTurn.GetScore();
 
             decimal IntChaalValue = 0;
-            decimal MinChalValue = 0;
-            decimal MaxChalValue = 0;
+            MinChalValue = 0;
+            MaxChalValue = 0;
 
             // A MaxChaal of -1 means there is no cap, so every MaxChaal clamp below is skipped.
             if(Game.MaxChaal == -1)
@@ -525,9 +519,6 @@ namespace AssemblyCSharp
                 }
             }
 
-            MinChaalValue = MinChalValue;
-            MaxChaalValue = MaxChalValue;
-
             // The first amount passed is the minimum when the score is below the maximum,
             // otherwise the maximum.
             if(PlayerScore < MaxChalValue)
@@ -679,18 +670,15 @@ namespace AssemblyCSharp
             PlayerController PlayerTurn = PlayerContainer.Get(PlayerPosition);
             if(PlayerTurn != null)
             {
-                long load_hammers = PlayerTurn.Hammers;
-                if (load_hammers < 15) {
+                if (PlayerTurn.Hammers < 15) {
                     return;
                 }
             }
 
             AllowButtonClick = false;
 
-            long cur_hammers = PlayerTurn.Hammers;
             // For example, 40 hammers leave 25.
-            long remaining_hammers = cur_hammers - 15;
-            PlayerTurn.SetHammers(remaining_hammers);
+            PlayerTurn.SetHammers(PlayerTurn.Hammers - 15);
 
             decimal ChaalValue = TableController.GetCurrentChaal();
             int MyChaalType = PlayerContainer.Get(PlayerPosition).ChaalType;
@@ -803,8 +791,6 @@ namespace AssemblyCSharp
                 Player.PreviousChaal = ChaalValue;
                 decimal PlayerScore = Player.GetScore();
 
-                string UserId = PlayerConfig.GetPlayerData().UserID;
-
                 Player.SetScore(PlayerScore - ChaalValue);
                 yield return StartCoroutine(Player.MoveChaalView(ChaalValue));
                 yield return StartCoroutine(TableController.AnimateTextSet(ChaalValue, true));
@@ -841,8 +827,6 @@ namespace AssemblyCSharp
             {
                 Player.PreviousChaal = ChaalValue;
                 decimal PlayerScore = Player.GetScore();
-
-                string UserId = PlayerConfig.GetPlayerData().UserID;
 
                 Player.SetScore(PlayerScore - ChaalValue);
                 yield return StartCoroutine(Player.MoveChaalView(ChaalValue));

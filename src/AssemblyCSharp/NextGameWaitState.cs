@@ -158,9 +158,7 @@ namespace AssemblyCSharp
 
                 player.PhotonID = PhotonID;
 
-                ExitGames.Client.Photon.Hashtable customProps;
-
-                customProps = photonPlayer.customProperties;
+                ExitGames.Client.Photon.Hashtable customProps = photonPlayer.customProperties;
 
                 string PlayerDataJson = (string)customProps["profile"];
 

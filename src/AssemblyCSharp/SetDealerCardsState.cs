@@ -90,7 +90,6 @@ namespace AssemblyCSharp
 			// awaited, so cards fly one at a time.
 			for (int i = 0; i <= 2; i++) {
 				for (int j = 0; j < Players.Count; j++) {
-					PlayerController Player = Players [ j ];
 					yield return StartCoroutine (Players [ j ].MoveCard (i));
 				}
 			}

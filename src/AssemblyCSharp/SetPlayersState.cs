@@ -39,8 +39,7 @@ namespace AssemblyCSharp
 			// Bots carry no Photon player, so their profile is read as JSON from the room property
 			// "BotProperties". Every bot here gets that same profile.
 			if (BotPhotonID.IsBot (PhotonID)) {
-				object BotProperties = PhotonNetwork.room.customProperties [ "BotProperties" ];
-				string BotProfile = (string)BotProperties;
+				string BotProfile = (string)PhotonNetwork.room.customProperties [ "BotProperties" ];
 				PlayerDataModel PlayerDataModel = JsonUtility.FromJson<PlayerDataModel> (BotProfile);
 				if (PlayerDataModel != null) {
 					PlayerController.SetData (PlayerDataModel);

@@ -120,8 +120,7 @@ namespace AssemblyCSharp {
 		private void Awake() {
 			init ();
 			for (int i = 0; i < Rings.Length; i++) {
-				GameObject item = Instantiate(SideShowRingPrefab);
-				Rings [i] = item;
+				Rings [i] = Instantiate(SideShowRingPrefab);
 			}
 		}
 
@@ -568,7 +567,6 @@ namespace AssemblyCSharp {
 				SoundManager.instance.StartAudioClickSound();
 
 				decimal PreviousAmount = CurrentChaalAmount;
-				decimal TableMinLimit = MinChaalAmount;
 
 				// This undoes a capped plus step by subtracting the stored gap rather than
 				// halving. Example: 100 - 20 = 80, then the next press gives 80 / 2 = 40.
@@ -801,8 +799,7 @@ namespace AssemblyCSharp {
 		/// 50 shows 105, 110 ... 150. With AddValue zero or below, the loop never runs.
 		/// </summary>
 		public IEnumerator AnimateTextSet(decimal AddValue , bool UpdateFromProperty = true) {
-			decimal CurrentValue = this.TableChipsValue;
-			decimal Total = CurrentValue;
+			decimal Total = this.TableChipsValue;
 			decimal incrementValue = AddValue/10;
 			for (decimal i = 1; i <= AddValue; i += incrementValue)
 			{

@@ -31,11 +31,10 @@ namespace AssemblyCSharp
 			base.Enter ();
 			BotLogicCoroutine = null;
 			VLog.d ("TurnBaseState", "Enter");
-			int Position = Game.GetPlayerTurnPosition ();
-			PlayerPosition = Position;
+			PlayerPosition = Game.GetPlayerTurnPosition ();
 			// A position of -1 means no one holds the turn, so no timer is shown.
-			if (Position != -1) {
-				PlayerController Player = PlayerContainer.Get (Position);
+			if (PlayerPosition != -1) {
+				PlayerController Player = PlayerContainer.Get (PlayerPosition);
 				Player.ShowWaveView ();
 				WaveCoroutine = StartCoroutine (Player.RunWaveAnim (Game.PlayerTurnData.Time));
 			}

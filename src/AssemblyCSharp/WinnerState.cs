@@ -70,15 +70,13 @@ namespace AssemblyCSharp
 				Debug.Log ("GameScore::::::::::::::::::::::::::::"+GameScore);
 				// With negative chips on the table the winner's score is left unchanged.
 				if (GameScore < 0) {
-					Player.SetScore ( 0 + Score);
+					Player.SetScore (Score);
 				} 
 				else {
 					// The credit is PlayerShareWonChip, not the table total.
 					Score += Convert.ToDecimal (Game.PlayerShareWonChip, CultureInfo.InvariantCulture);
 					Player.SetScore (Score);
 				}
-				string GameId = (string) PhotonNetwork.room.customProperties[ "game_id" ];
-
 			}
 			yield return new WaitForSeconds (2);
 			Controller.ChangeState<NextGameWaitState> ();
