@@ -71,11 +71,11 @@ public class BootAmountPopup : MonoBehaviour
 
     public void SliderButtonUp()
     {
-        decimal temp = (decimal)SelectionSlider.value;
+        decimal SliderValue = (decimal)SelectionSlider.value;
         // This snaps to multiples of the difference, not to steps counted from minValue. decimal
         // Math.Round rounds halves to even: 1260/100 gives 1300, and 1250/100 gives 1200. A zero
         // difference throws here.
-        decimal roundVal = Math.Round(temp / BootDiffrence) * BootDiffrence;
+        decimal roundVal = Math.Round(SliderValue / BootDiffrence) * BootDiffrence;
         // The int cast drops any fraction, so the slider always holds whole values.
         SelectionSlider.value = (int)roundVal;
         Text_BootAmount.text = "Boot Amount :" + SelectionSlider.value;

@@ -46,8 +46,8 @@ public class BootAmountSetter : MonoBehaviour
             GameObject cell = Instantiate(CellPrefab);
             // Passing false keeps the prefab's local layout instead of its world position.
             cell.transform.SetParent(this.gameObject.transform, false);
-            BootAmountHandler NowBooAmount = cell.GetComponent<BootAmountHandler>();
-            NowBooAmount.SetBootAmountData("100","25000");
+            BootAmountHandler Handler = cell.GetComponent<BootAmountHandler>();
+            Handler.SetBootAmountData("100","25000");
             list.Add(cell);
         }
         // This is posted only after the cells exist.

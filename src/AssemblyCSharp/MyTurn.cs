@@ -876,7 +876,7 @@ namespace AssemblyCSharp
             }
         }
 
-        private IEnumerator WaitForSomething()
+        private IEnumerator WaitForTurnTime()
         {
             yield return new WaitForSeconds(10);
             this.PostNotification(MY_TURN_TIME_COMPLETE);

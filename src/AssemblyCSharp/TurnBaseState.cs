@@ -68,7 +68,7 @@ namespace AssemblyCSharp
 			base.PlayerLeft (GlobalPosition);
 		}
 
-		IEnumerator WaitForSomething ()
+		IEnumerator WaitForTurnTime ()
 		{
 			yield return new WaitForSeconds (10);
 			NotificationExtensions.PostNotification (this, OTHER_TURN_TIME_COMPLETE);
